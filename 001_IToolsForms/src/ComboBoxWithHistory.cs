@@ -1,3 +1,5 @@
+using ITools.Classes;
+using ITools.Classes.Config;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
