@@ -126,8 +126,9 @@ public class XConfigTests {
 
 public class InfoRichTextBoxTests {
     [Fact]
-    public void AddSkipsALineItAlreadyHolds() {
+    public void IsReadOnlyAndAddSkipsALineItAlreadyHolds() {
         using (var box = new InfoRichTextBox()) {
+            Assert.True(box.ReadOnly);
             box.Add("first");
             box.Add("second");
             box.Add("first");

@@ -78,6 +78,7 @@ namespace ITools.Forms
             this.HelpWebBrowser.Size = new System.Drawing.Size(950, 457);
             this.HelpWebBrowser.TabIndex = 0;
             this.HelpWebBrowser.WebBrowserShortcutsEnabled = false;
+            this.HelpWebBrowser.PreviewKeyDown += new System.Windows.Forms.PreviewKeyDownEventHandler(this.Help_KeyDown);
             // 
             // AboutTabPage
             // 

@@ -9,7 +9,7 @@ namespace ITools.Forms
         private List<string> tLines = new List<string>();
 
         public InfoRichTextBox() : base () {
-
+            InitializeComponent();
         }
 
         private void InitializeComponent() {
