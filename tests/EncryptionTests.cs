@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using Syrevik.Encryption.Asymmetrical;
@@ -96,6 +97,10 @@ public class HashingTests {
         yield return new object[] { new SHA512Hash(), 64 };
     }
 
+    public static IEnumerable<object[]> Hashers() {
+        return Algorithms().Select(algorithm => new[] { algorithm[0] });
+    }
+
     [Theory, MemberData(nameof(Algorithms))]
     public void HashThenVerify(IHashing hasher, int size) {
         string hash = hasher.GetHash("some text");
@@ -118,8 +123,8 @@ public class HashingTests {
         Assert.ThrowsAny<ArgumentException>(() => hasher.VerifyHash("text", new byte[size + 1]));
     }
 
-    [Theory, MemberData(nameof(Algorithms))]
-    public void StreamIsHashedFromItsPositionToTheEnd(IHashing hasher, int size) {
+    [Theory, MemberData(nameof(Hashers))]
+    public void StreamIsHashedFromItsPositionToTheEnd(IHashing hasher) {
         var stream = new MemoryStream(Encoding.UTF8.GetBytes("xxpayload"));
         stream.Position = 2;
 
