@@ -12,8 +12,6 @@ namespace ITools.Classes.Config {
     /// used for them.
     /// </summary>
     public static class XConfig {
-        private static readonly object sync = new object();
-
         private static string FileName {
             get { return Path.ChangeExtension(Application.ExecutablePath, ".xml"); }
         }
@@ -23,23 +21,19 @@ namespace ITools.Classes.Config {
         /// missing.
         /// </summary>
         public static object GetValue(string section, string key, object defaultValue) {
-            lock (sync) {
-                if (!File.Exists(FileName))
-                    return defaultValue;
-                var item = FindItem(XDocument.Load(FileName), section, key, false);
-                return item == null ? defaultValue : item.Attribute("value").Value;
-            }
+            if (!File.Exists(FileName))
+                return defaultValue;
+            var item = FindItem(XDocument.Load(FileName), section, key, false);
+            return item == null ? defaultValue : item.Attribute("value").Value;
         }
 
         /// <summary>
         /// Stores the value at once, creating the file, the section and the key as needed.
         /// </summary>
         public static void SetValue(string section, string key, object value) {
-            lock (sync) {
-                var doc = File.Exists(FileName) ? XDocument.Load(FileName) : new XDocument(new XElement("config"));
-                FindItem(doc, section, key, true).SetAttributeValue("value", Convert.ToString(value, CultureInfo.InvariantCulture));
-                doc.Save(FileName);
-            }
+            var doc = File.Exists(FileName) ? XDocument.Load(FileName) : new XDocument(new XElement("config"));
+            FindItem(doc, section, key, true).SetAttributeValue("value", Convert.ToString(value, CultureInfo.InvariantCulture));
+            doc.Save(FileName);
         }
 
         private static XElement FindItem(XDocument doc, string section, string key, bool create) {
