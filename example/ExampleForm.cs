@@ -40,9 +40,11 @@ namespace Example {
                     Run();
             };
             KeyDown += (sender, e) => {
-                if (e.KeyCode == Keys.F1)
+                if (e.KeyCode == Keys.F1) {
+                    e.Handled = true;
                     using (var help = new HelpForm())
                         help.ShowDialog(this);
+                }
             };
         }
 
