@@ -130,5 +130,6 @@ public class HashingTests {
 
         Assert.Equal(hasher.GetHash("payload"), hasher.GetHash(stream));
         Assert.Equal(stream.Length, stream.Position);
+        Assert.True(hasher.VerifyHash(new MemoryStream(), hasher.GetHash(new MemoryStream())));
     }
 }

@@ -218,10 +218,10 @@ namespace Syrevik.Encryption.Asymmetrical
             // A public-only instance can encrypt. Only PublicKey is needed.
             if (string.IsNullOrWhiteSpace(PublicKey)) { throw new InvalidOperationException("The public key cannot be null."); }
 
-            // The byte count depends on Encoding. At 2048 bits the limit checked here is 2048 / 8
-            // = 256 bytes, so a UTF-8 string with many multi-byte characters can fail with fewer
-            // than 256 characters.
-            if (Encoding.GetByteCount(data) > KeySize / 8) { throw new ArgumentOutOfRangeException(nameof(data), "Data cannot be bigger then the keysize."); }
+            // The byte count depends on Encoding. OAEP takes 42 bytes of the key, so at 2048 bits
+            // the limit checked here is 2048 / 8 - 42 = 214 bytes, and a UTF-8 string with many
+            // multi-byte characters can fail with fewer than 214 characters.
+            if (Encoding.GetByteCount(data) > KeySize / 8 - 42) { throw new ArgumentOutOfRangeException(nameof(data), "Data cannot be bigger then the keysize."); }
 
             using (var provider = new RSACryptoServiceProvider(KeySize))
             {
@@ -251,8 +251,9 @@ namespace Syrevik.Encryption.Asymmetrical
 
             if (string.IsNullOrWhiteSpace(PublicKey)) { throw new InvalidOperationException("The public key cannot be null."); }
 
-            // Limits the raw length to KeySize / 8 bytes, for example 256 bytes at 2048 bits.
-            if (data.Length > KeySize / 8) { throw new ArgumentOutOfRangeException(nameof(data), "Data cannot be bigger then the keysize."); }
+            // Limits the raw length to KeySize / 8 - 42 bytes, as OAEP takes 42 bytes of the key,
+            // for example 214 bytes at 2048 bits.
+            if (data.Length > KeySize / 8 - 42) { throw new ArgumentOutOfRangeException(nameof(data), "Data cannot be bigger then the keysize."); }
 
             using (var provider = new RSACryptoServiceProvider(KeySize))
             {
@@ -333,7 +334,7 @@ namespace Syrevik.Encryption.Asymmetrical
 
             if (string.IsNullOrWhiteSpace(PublicKey)) { throw new InvalidOperationException("The public key cannot be null."); }
 
-            if (Encoding.GetByteCount(data) > KeySize / 8) { throw new ArgumentOutOfRangeException(nameof(data), "Data cannot be bigger then the keysize."); }
+            if (Encoding.GetByteCount(data) > KeySize / 8 - 42) { throw new ArgumentOutOfRangeException(nameof(data), "Data cannot be bigger then the keysize."); }
 
             // Runs on a thread-pool thread. Errors raised by the provider surface only when the
             // task is awaited.
@@ -357,7 +358,7 @@ namespace Syrevik.Encryption.Asymmetrical
 
             if (string.IsNullOrWhiteSpace(PublicKey)) { throw new InvalidOperationException("The public key cannot be null."); }
 
-            if (data.Length > KeySize / 8) { throw new ArgumentOutOfRangeException(nameof(data), "Data cannot be bigger then the keysize."); }
+            if (data.Length > KeySize / 8 - 42) { throw new ArgumentOutOfRangeException(nameof(data), "Data cannot be bigger then the keysize."); }
 
             return Task.Run(() => Encrypt(data));
         }

@@ -292,7 +292,7 @@ namespace Syrevik.Encryption.Hashing
         /// </returns>
         public bool VerifyHash(Stream input, string hash)
         {
-            if (input == null || input.Length == 0)
+            if (input == null)
             {
                 throw new ArgumentNullException("input");
             }
