@@ -11,7 +11,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class HelpFormTests : IDisposable {
-    private static readonly string HelpFile = Application.ExecutablePath.Replace(".exe", ".md");
+    private static readonly string HelpFile = Path.ChangeExtension(Application.ExecutablePath, ".md");
 
     public HelpFormTests() {
         Application.SetUnhandledExceptionMode(UnhandledExceptionMode.ThrowException);
@@ -45,17 +45,18 @@ public class HelpFormTests : IDisposable {
 
     [Fact]
     public void HelpTabReadsTheHelpFileBesideTheExecutableWhenShown() {
+        // A locked help file shows that it is the one read.
+        using (var form = new HelpForm())
+        using (File.Open(HelpFile, FileMode.Open, FileAccess.Read, FileShare.None)) {
+            Assert.ThrowsAny<IOException>(() => form.Show());
+        }
+
+        File.Delete(HelpFile);
         using (var form = new HelpForm()) {
             form.Show();
 
             var tabs = (TabControl)form.Controls.Find("HelpTabControl", true).Single();
             Assert.Equal("HelpTabPage", tabs.SelectedTab.Name);
-        }
-
-        File.Delete(HelpFile);
-        using (var form = new HelpForm()) {
-            var error = Assert.Throws<FileNotFoundException>(() => form.Show());
-            Assert.Equal(HelpFile, error.FileName);
         }
     }
 }

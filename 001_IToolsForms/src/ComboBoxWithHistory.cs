@@ -56,8 +56,8 @@ namespace ITools.Forms
         #region private methods
 
         /// <summary>
-        /// Writes at most MaxHistoryItems entries as item1..itemN; keys above the current count are
-        /// not cleared, so a shrunk list leaves stale entries.
+        /// Writes at most MaxHistoryItems entries as item1..itemN, then empties the next key, where
+        /// loading stops, so entries of a longer earlier list do not come back.
         /// </summary>
         private void SaveHistory() {
 
@@ -68,6 +68,7 @@ namespace ITools.Forms
                 if (i > MaxHistoryItems)
                     break;
             }
+            XConfig.SetValue(HistorySec, string.Format("item{0}", i), "");
         
         }
 

@@ -21,8 +21,7 @@ namespace ITools.Forms {
         }
 
         /// <summary>
-        /// Runs on Shown rather than Load so the form is visible before the help file is read; a
-        /// missing file throws here.
+        /// Runs on Shown rather than Load so the form is visible before the help file is read.
         /// </summary>
         private void HelpForm_Shown(object sender, EventArgs e) {
             LoadHelp();
@@ -33,11 +32,14 @@ namespace ITools.Forms {
         #region Load Help
 
         private void LoadHelp() {
-            string t;
+            string t = "";
             // The help file sits next to the executable, e.g. C:\app\tool.exe gives
-            // C:\app\tool.md.
-            using (var aa = new StreamReader(System.Windows.Forms.Application.ExecutablePath.Replace(".exe", ".md"))) {
-                t = aa.ReadToEnd();
+            // C:\app\tool.md; without it the Help tab stays empty.
+            string helpFile = Path.ChangeExtension(System.Windows.Forms.Application.ExecutablePath, ".md");
+            if (File.Exists(helpFile)) {
+                using (var aa = new StreamReader(helpFile)) {
+                    t = aa.ReadToEnd();
+                }
             }
 
             var md = new MarkdownDeep.Markdown();
