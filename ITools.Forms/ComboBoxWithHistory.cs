@@ -30,10 +30,10 @@ namespace ITools.Forms
         [Browsable(true), DefaultValue(15)]
         public int MaxHistoryItems
         {
-            get { return _mhi; }
+            get { return _maxHistoryItems; }
             set
             {
-                _mhi = value;
+                _maxHistoryItems = value;
             }
         }
 
@@ -96,7 +96,7 @@ namespace ITools.Forms
 
         private System.Windows.Forms.Timer ItemCheckerTimer;
         private System.ComponentModel.IContainer components;
-        private int _mhi = 15;
+        private int _maxHistoryItems = 15;
 
         #region init
 

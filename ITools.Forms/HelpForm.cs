@@ -32,21 +32,21 @@ namespace ITools.Forms {
         #region Load Help
 
         private void LoadHelp() {
-            string t = "";
+            string helpText = "";
             // The help file sits next to the executable, e.g. C:\app\tool.exe gives
             // C:\app\tool.md; without it the Help tab stays empty.
             string helpFile = Path.ChangeExtension(System.Windows.Forms.Application.ExecutablePath, ".md");
             if (File.Exists(helpFile)) {
-                using (var aa = new StreamReader(helpFile)) {
-                    t = aa.ReadToEnd();
+                using (var reader = new StreamReader(helpFile)) {
+                    helpText = reader.ReadToEnd();
                 }
             }
 
             var md = new MarkdownDeep.Markdown();
-            var md_t = md.Transform(t);
+            var helpHtml = md.Transform(helpText);
 
             HtmlAgilityPack.HtmlDocument doc = new HtmlAgilityPack.HtmlDocument();
-            doc.LoadHtml(string.Format("<html>\r\n<head></head>\r\n<body>\r\n{0}\r\n</body>\r\n</html>", md_t));
+            doc.LoadHtml(string.Format("<html>\r\n<head></head>\r\n<body>\r\n{0}\r\n</body>\r\n</html>", helpHtml));
 
             HtmlNode head = doc.DocumentNode.SelectSingleNode("/html/head");
 
@@ -56,11 +56,11 @@ namespace ITools.Forms {
 
             // Without the base element, relative links, images and help.css would not resolve,
             // because DocumentText has no location of its own.
-            HtmlNode hrefLink = doc.CreateElement("base");
-            head.AppendChild(hrefLink);
+            HtmlNode baseElement = doc.CreateElement("base");
+            head.AppendChild(baseElement);
             // The trailing slash makes the startup folder the base; without it the last folder
             // name would be dropped.
-            hrefLink.SetAttributeValue("href", new System.Uri(Application.StartupPath).ToString() + "/");
+            baseElement.SetAttributeValue("href", new System.Uri(Application.StartupPath).ToString() + "/");
 
             HtmlNode cssLink = doc.CreateElement("link");
             head.AppendChild(cssLink);
