@@ -260,8 +260,7 @@ namespace Syrevik.Encryption.Asymmetrical
                 provider.FromXmlString(PublicKey);
 
                 // Uses OAEP, matching Decrypt(byte[]).
-                var encrypted = provider.Encrypt(data, true);
-                return encrypted;
+                return provider.Encrypt(data, true);
             }
         }
 
@@ -314,8 +313,7 @@ namespace Syrevik.Encryption.Asymmetrical
                 provider.FromXmlString(PrivateKey);
 
                 // OAEP, matching Encrypt(byte[]).
-                var decrypted = provider.Decrypt(data, true);
-                return decrypted;
+                return provider.Decrypt(data, true);
             }
         }
 

@@ -196,8 +196,7 @@ namespace Syrevik.Encryption.Symmetrical
                         swEncrypt.Write(plain);
                     }
 
-                    var encrypted = msEncrypt.ToArray();
-                    return System.Convert.ToBase64String(encrypted);
+                    return System.Convert.ToBase64String(msEncrypt.ToArray());
                 }
             }
         }
